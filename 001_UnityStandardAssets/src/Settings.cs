@@ -86,7 +86,7 @@ public class Settings : MonoBehaviour {
 
 
         UM_InAppPurchaseManager.Client.OnServiceConnected += OnBillingConnectFinishedAction;
-        UM_InAppPurchaseManager.Client.OnRestoreFinished += OnPurchasesRestoreFinishedAction;     
+        UM_InAppPurchaseManager.Client.OnRestoreFinished += OnPurchaseRestoreFinishedAction;     
 
         if (UM_InAppPurchaseManager.Client.IsConnected)
         {
@@ -341,6 +341,7 @@ public class Settings : MonoBehaviour {
 
     public void RestorePurchases()
     {
+        UM_InAppPurchaseManager.Client.RestorePurchases();
     }
 
 
