@@ -25,21 +25,28 @@ public class SettingsTests : WorldTest {
 		Assert.False(Settings.courses[1].GetComponent<courseSettings>().levelLocked);
 	}
 
-	[Fact]
-	public void TheStrokeLimitPausesAtParPlusMarginAndNotBefore () {
-		StartCourse();
+	/// <summary>Turns from the cup, then short strokes, each followed until the ball has rested a frame.</summary>
+	static void ShortStrokesAwayFromTheCup (int strokes) {
 		Input.SetAxis("Horizontal", 180f);
 		Host.RunFrame();
-		for (int stroke = 1; stroke <= 3; stroke++) {
+		ShortStrokes(strokes);
+	}
+
+	static void ShortStrokes (int strokes) {
+		for (int stroke = 1; stroke <= strokes; stroke++) {
 			Player.Stroke(1);
 			Player.Roll();
 			Host.RunFrame();
 		}
+	}
+
+	[Fact]
+	public void TheStrokeLimitPausesAtParPlusMarginAndNotBefore () {
+		StartCourse();
+		ShortStrokesAwayFromTheCup(3);
 		Assert.False(Settings.gamePaused);
 		Assert.False(Menu.strokeLimit.activeSelf);
-		Player.Stroke(1);
-		Player.Roll();
-		Host.RunFrame();
+		ShortStrokes(1);
 		Assert.True(Settings.gamePaused);
 		Assert.True(Menu.strokeLimit.activeSelf);
 	}
@@ -48,13 +55,7 @@ public class SettingsTests : WorldTest {
 	public void WithoutSettingsTheStrokeLimitShowsTheScoreCard () {
 		SceneManager.LoadScene("Meadow 1");
 		Host.RunFrame();
-		Input.SetAxis("Horizontal", 180f);
-		Host.RunFrame();
-		for (int stroke = 1; stroke <= 3; stroke++) {
-			Player.Stroke(1);
-			Player.Roll();
-			Host.RunFrame();
-		}
+		ShortStrokesAwayFromTheCup(3);
 		Assert.True(Menu.strokeLimit.activeSelf);
 		Host.RunFrame();
 		Assert.True(Canvas.scoreCard.activeSelf);

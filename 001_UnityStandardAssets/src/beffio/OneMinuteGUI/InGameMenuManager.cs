@@ -1,12 +1,10 @@
 using UnityEngine;
 
-namespace beffio.OneMinuteGUI
-{
+namespace beffio.OneMinuteGUI {
 	/// <summary>
 	/// Shows and hides the parts of the in-game menu that the game scripts ask for.
 	/// </summary>
-	public class InGameMenuManager : MonoBehaviour
-	{
+	public class InGameMenuManager : MonoBehaviour {
 		public GameObject ballControls;
 		public GameObject strokeLimit;
 		public GameObject buyButton;
@@ -14,43 +12,35 @@ namespace beffio.OneMinuteGUI
 		public GameObject purchaseSuccess;
 		public GameObject purchaseFailed;
 
-		public void hideBallControls ()
-		{
+		public void hideBallControls () {
 			ballControls.SetActive(false);
 		}
 
-		public void showStrokeLimit ()
-		{
+		public void showStrokeLimit () {
 			strokeLimit.SetActive(true);
 		}
 
-		public void hideBuyButton ()
-		{
+		public void hideBuyButton () {
 			buyButton.SetActive(false);
 		}
 
-		public void showBuyButton ()
-		{
+		public void showBuyButton () {
 			buyButton.SetActive(true);
 		}
 
-		public void GameServiceConnected ()
-		{
+		public void GameServiceConnected () {
 			gameServiceButtons.SetActive(true);
 		}
 
-		public void GameServiceDisconnected ()
-		{
+		public void GameServiceDisconnected () {
 			gameServiceButtons.SetActive(false);
 		}
 
-		public void showPurchaseSuccess ()
-		{
+		public void showPurchaseSuccess () {
 			purchaseSuccess.SetActive(true);
 		}
 
-		public void showPurchaseFailed ()
-		{
+		public void showPurchaseFailed () {
 			purchaseFailed.SetActive(true);
 		}
 	}
