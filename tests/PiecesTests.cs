@@ -184,8 +184,8 @@ public class PiecesTests : WorldTest {
 	}
 
 	[Fact]
-	public void WrappingBringsAPositionPastEitherEndBackIn () {
-		CarouselProcessor carousel = Carousel(c => { c.centerOnStartup = false; c.horizontalWrap = true; });
+	public void WrappingBringsAPositionPastEitherEndBackInAndSlidingRunsOnThroughIt () {
+		CarouselProcessor carousel = Carousel(c => { c.centerOnStartup = false; c.horizontalWrap = true; c.snap = false; });
 		ScrollRect scroll = carousel.GetComponent<ScrollRect>();
 		scroll.horizontalNormalizedPosition = 1.4f;
 		Host.RunFrame();
@@ -193,6 +193,25 @@ public class PiecesTests : WorldTest {
 		scroll.horizontalNormalizedPosition = -0.3f;
 		Host.RunFrame();
 		Assert.Equal(0.7f, scroll.horizontalNormalizedPosition, 4);
+
+		// Sliding on through a wrap slows down every frame, and an impulse just after a wrap is taken as it is.
+		Host.RunFrames(2);
+		carousel.inertia = true;
+		carousel.inertialDamping = 3f;
+		carousel.AddImpulse(new Vector2(3f, 0f));
+		float moved = 1f;
+		for (int frame = 0; frame < 30; frame++) {
+			float before = scroll.horizontalNormalizedPosition;
+			Host.RunFrame();
+			float now = (scroll.horizontalNormalizedPosition - before + 1f) % 1f;
+			Assert.True(now <= moved);
+			moved = now;
+		}
+		scroll.horizontalNormalizedPosition = 1.2f;
+		Host.RunFrame();
+		carousel.AddImpulse(new Vector2(1f, 0f));
+		Host.RunFrames(30);
+		Assert.False(carousel.moving);
 	}
 
 	[Fact]

@@ -110,6 +110,11 @@ public class Settings : MonoBehaviour {
 
 	}
 
+	void OnDestroy () {
+        UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+        UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
+	}
+
 
     public void LoadCourse(int course) {
         cCourse = course;

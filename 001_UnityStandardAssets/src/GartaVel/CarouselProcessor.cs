@@ -204,9 +204,9 @@ namespace GartaVel
                 scroller.normalizedPosition = scroller.normalizedPosition - wrapCount;
             }
 
-            // The wrap applied this frame is stored with the old position for the next velocity
-            // calculation.
-            secondLastPos = lastPos + wrapCount;
+            // The old position stays as it was before this frame's wrap; the next velocity
+            // calculation adds the wrap back.
+            secondLastPos = lastPos;
             lastPos = scroller.normalizedPosition;
         }
 
@@ -333,7 +333,7 @@ namespace GartaVel
             if (inertia)
             {
                 inertiaSpeed += impulse;
-                secondLastPos = lastPos - inertiaSpeed * Time.deltaTime;
+                secondLastPos = lastPos + wrapCount - inertiaSpeed * Time.deltaTime;
                 sliding = true;
             }
         }
