@@ -22,7 +22,7 @@ public class Arrow : MonoBehaviour {
 
 		// Vector3 == is approximate in Unity, so the arrow shows once the ball has nearly stopped
 		// outside the hole.
-		if (ballVelocity == new Vector3 (0f, 0f, 0f) && sscript.inHole == false) {
+		if (ballVelocity == Vector3.zero && sscript.inHole == false) {
 			GetComponent<Renderer>().enabled = true;
 		} else {
 			GetComponent<Renderer>().enabled = false;

@@ -49,7 +49,7 @@ public class Ball : MonoBehaviour {
 		}
 				
 		// ballVelocity is read at the end of Update, so this checks last frame's velocity.
-		if (ballVelocity == new Vector3 (0f, 0f, 0f)) {
+		if (ballVelocity == Vector3.zero) {
 			if (sscript.inHole == false && sscript.maxStroke == false && gamePaused==false) {
 				// Set while moving, so the stroke limit is checked once each time the ball comes
 				// to rest.
@@ -97,7 +97,7 @@ public class Ball : MonoBehaviour {
 
 		if (gameObject.transform.position.y < fallLimit) {
 			transform.position = hitPosition;
-			GetComponent<Rigidbody>().velocity = new Vector3(0f,0f,0f);
+			GetComponent<Rigidbody>().velocity = Vector3.zero;
 			sscript.PlayAC("ah");
 		}
 
@@ -136,7 +136,7 @@ public class Ball : MonoBehaviour {
 		if (col.gameObject.name == "Terrain" || col.gameObject.tag == "terrain") {
 			transform.position = hitPosition;
 			sscript.PlayAC("ah");
-			GetComponent<Rigidbody>().velocity = new Vector3(0f,0f,0f);
+			GetComponent<Rigidbody>().velocity = Vector3.zero;
 		}
 	}
 }

@@ -6,10 +6,9 @@ public class Jumper : MonoBehaviour {
 
 	void OnTriggerEnter(Collider col){
 	
-		Vector3 jump = new Vector3(0f, 1f, 0f);
 		// Every collider entering needs a Rigidbody. The impulse is divided by mass, so heavier
 		// bodies rise less.
-		col.GetComponent<Rigidbody> ().AddForce (jump * jumpPower, ForceMode.Impulse);
+		col.GetComponent<Rigidbody> ().AddForce (Vector3.up * jumpPower, ForceMode.Impulse);
 
 	}		
 

@@ -18,6 +18,7 @@ namespace UnityEngine {
 			y = newY;
 		}
 
+		public static Vector2 zero => new Vector2(0f, 0f);
 		public float magnitude => (float)Math.Sqrt(x * x + y * y);
 		public Vector2 normalized => magnitude > 1e-5f ? this / magnitude : new Vector2(0f, 0f);
 

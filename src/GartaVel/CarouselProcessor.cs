@@ -45,10 +45,10 @@ namespace GartaVel
 
         bool movingToPosition;
         bool sliding;
-        Vector2 wrapCount = new Vector2(0.0f, 0.0f);
-        Vector2 lastPos = new Vector2(0.0f, 0.0f);
-        Vector2 secondLastPos = new Vector2(0.0f, 0.0f);
-        Vector2 inertiaSpeed = new Vector2(0.0f, 0.0f);
+        Vector2 wrapCount = Vector2.zero;
+        Vector2 lastPos = Vector2.zero;
+        Vector2 secondLastPos = Vector2.zero;
+        Vector2 inertiaSpeed = Vector2.zero;
 
         /// <summary>
         /// True while inertial sliding or a snap animation is running.
@@ -66,7 +66,7 @@ namespace GartaVel
             sliding = false;
             // The wrap offset is cleared so a new drag does not inherit the previous frame's wrap
             // in its velocity.
-            wrapCount = new Vector2(0.0f, 0.0f);
+            wrapCount = Vector2.zero;
 
             // Instantly set the mask off, and let the motion determine when we should return it.
             if (reveal)
