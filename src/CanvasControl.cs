@@ -80,8 +80,8 @@ public class CanvasControl : MonoBehaviour
 		pauseBtn.SetActive(false);
 		// The menu manager is optional. Ball controls are hidden only when it exists.
 		if (GameObject.FindWithTag ("menumanager")) {
-			InGameMenuManager imo = GameObject.FindWithTag ("menumanager").GetComponent<InGameMenuManager> ();
-			imo.hideBallControls ();
+			InGameMenuManager menuManager = GameObject.FindWithTag ("menumanager").GetComponent<InGameMenuManager> ();
+			menuManager.hideBallControls ();
 		}
 		if (isLast) {
 			quitBtn.SetActive(false);
@@ -142,8 +142,7 @@ public class CanvasControl : MonoBehaviour
 
 	//button controls
 	public void OnQuitBtn(){
-		GameObject gameObjectTag = GameObject.FindWithTag("settings");
-		Destroy (gameObjectTag);
+		Destroy (GameObject.FindWithTag("settings"));
 		// Course -1 and hole 0 are stored before returning to the menu.
 		PlayerPrefs.SetInt("course", -1);
 		PlayerPrefs.SetInt("hole", 0);
@@ -160,8 +159,7 @@ public class CanvasControl : MonoBehaviour
 
 	public void OnFinishBtn(){
 
-		GameObject gameObjectTag = GameObject.FindWithTag("settings");
-		Destroy (gameObjectTag);
+		Destroy (GameObject.FindWithTag("settings"));
 		PlayerPrefs.SetInt("course", -1);
 		PlayerPrefs.SetInt("hole", 0);
 		PlayerPrefs.Save ();

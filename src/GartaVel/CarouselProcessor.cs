@@ -249,11 +249,11 @@ namespace GartaVel
         Button findClosestButton(Button[] buttons)
         {
             RectTransform buttonRectTransform;
-            RectTransform contentsRectTransform = this.gameObject.GetComponent<RectTransform>();
+            RectTransform scrollerRectTransform = this.gameObject.GetComponent<RectTransform>();
 
             Button targetButton = buttons[0];
             buttonRectTransform = targetButton.GetComponent<RectTransform>();
-            Vector3 shortestMotion = contentsRectTransform.position - buttonRectTransform.position;
+            Vector3 shortestMotion = scrollerRectTransform.position - buttonRectTransform.position;
             float shortestMotionLength = shortestMotion.magnitude;
 
             // Do the sticky factor trick
@@ -277,7 +277,7 @@ namespace GartaVel
             foreach (Button button in buttons)
             {
                 buttonRectTransform = button.GetComponent<RectTransform>();
-                Vector3 motion = contentsRectTransform.position - buttonRectTransform.position;
+                Vector3 motion = scrollerRectTransform.position - buttonRectTransform.position;
                 float motionLength = motion.magnitude;
 
                 // Take away sticky for markers
@@ -304,10 +304,10 @@ namespace GartaVel
         void CenterButtonOnRect(Button button)
         {
             RectTransform buttonRectTransform = button.GetComponent<RectTransform>();
-            RectTransform contentsRectTransform = this.gameObject.GetComponent<RectTransform>();
+            RectTransform scrollerRectTransform = this.gameObject.GetComponent<RectTransform>();
             ScrollRect scroller = this.gameObject.GetComponent<ScrollRect>();
 
-            Vector3 targetMotion = contentsRectTransform.position - buttonRectTransform.position;
+            Vector3 targetMotion = scrollerRectTransform.position - buttonRectTransform.position;
             // The world offset is converted into the content's local space. Only the axes the
             // ScrollRect scrolls are moved.
             targetMotion = contentRectTransform.InverseTransformVector(targetMotion);
