@@ -102,10 +102,6 @@ public class Settings : MonoBehaviour {
 		DontDestroyOnLoad(gameObject); //keep this object when changing scenes
 	}
 
-    private void OnPurchasesRestoreFinishedAction(UM_BaseResult obj)
-    {
-    }
-
 	void Start () {
 
 	}
