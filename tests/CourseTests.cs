@@ -4,7 +4,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Playing a course, as the example joins the scenes: J1, J2, J4 to J9 and J11 to J13.</summary>
+/// <summary>Playing a course, as the example joins the scenes.</summary>
 public class CourseTests : WorldTest {
 
 	static bool Played (Component source, string clip) {

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.Water;
 using Xunit;
 
-/// <summary>Scripts the host runs on their own: course pieces (J19), the carousel menu (J20) and water (J21).</summary>
+/// <summary>Scripts the host runs on their own: course pieces, the carousel menu and water.</summary>
 public class PiecesTests : WorldTest {
 
 	static T Zone<T> (Vector3 at, float radius = 1f) where T : MonoBehaviour, new() {

@@ -4,7 +4,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The settings' public calls and the checks beside them: J3, J10 and J14 to J18.</summary>
+/// <summary>The settings' public calls and the checks beside them.</summary>
 public class SettingsTests : WorldTest {
 
 	static InGameMenuManager Menu => GameObject.FindWithTag("menumanager").GetComponent<InGameMenuManager>();
