@@ -56,7 +56,6 @@ namespace GartaVel
         public bool moving
         {
             get { return sliding || movingToPosition; }
-            private set { }
         }
 
         public void OnInitializePotentialDrag(PointerEventData eventData)
